@@ -36,6 +36,7 @@ public static class Scenes
 		for (int i = 1; i <= 30; i++) Engine.scenes.Add("Level" + i);
 		Engine.sceneBuilder = Build;
 		Engine.Load(scene);
+		Engine.Step();
 	}
 
 	static bool SetPlayerData(string name, string value)

@@ -179,6 +179,7 @@ public class EnemyWavesSystem : MonoBehaviour
         // TowerScript.publicMaxNewWaves, and waveNumber must stay below 20.
         if (enemysKillesInThisWave == actualWaveMonstersNumber && maxNextWaves != waveNumber)
         {
+            CheckPerfectWave();
             nextWave = true;
             enemysKillesInThisWave = 0;
             waveNumber++;

@@ -33,9 +33,9 @@ public class ShotScript : MonoBehaviour {
 			weapon = GameObject.Find ("Shot").GetComponent<WeaponScript> ();		
 		}
 
-		// Clicks are ignored outside the allowed angle range and while the endless summary is
-		// showing.
-		if (shoot && !(AimsTooLowOrTooHigh ()) && !(EndlessMode.endlessSummary) && weapon != null) {		
+		// Clicks are ignored outside the allowed angle range, while the endless summary is
+		// showing and while the pointer is over a menu label.
+		if (shoot && !(AimsTooLowOrTooHigh ()) && !(EndlessMode.endlessSummary) && !mouseIsOnMenuLabel && weapon != null) {		
 				weapon.Attack (false);		
 			}
 		}
