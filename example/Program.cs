@@ -32,12 +32,12 @@ public static class Program
 		else if (w[0] == "aim") Input.mousePosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
 		else if (w[0] == "click") Engine.Click();
 		else if (w[0] == "show") Show();
-		else if (Scenes.events.ContainsKey(line.Trim()))
+		else if (Scenes.events.ContainsKey(line.Trim()) && GameObject.Find(w[1]) != null)
 		{
 			Scenes.events[line.Trim()]();
 			Engine.Step();
 		}
-		else Console.WriteLine("no such move here: " + line);
+		else Console.WriteLine("no such move here now: " + line);
 	}
 
 	public static void Show()
@@ -54,6 +54,8 @@ public static class Program
 			Image image = o.GetComponent<Image>();
 			if (image != null) Console.WriteLine(o.name + ": image " + (image.sprite == null ? "none" : image.sprite.name) + (image.enabled ? "" : ", off") + (image.color.a < 1 ? ", alpha " + image.color.a.ToString("F2") : ""));
 			SpriteRenderer sprite = o.GetComponent<SpriteRenderer>();
+			Renderer renderer = o.GetComponent<Renderer>();
+			if (renderer != null && renderer.material != null) Console.WriteLine(o.name + ": material " + renderer.material.name);
 			if (sprite != null && sprite.sprite != null) Console.WriteLine(o.name + ": sprite " + sprite.sprite.name);
 			if (o.tag == "Monster" && o.GetComponent<HealthScript>() != null) Console.WriteLine("monster " + o.name + where + ", HP " + o.GetComponent<HealthScript>().HP);
 			if (o.GetComponent<SmallBugScript>() != null) Console.WriteLine("small bug " + o.name + where + ", HP " + o.GetComponent<SmallBugScript>().HP);

@@ -15,7 +15,8 @@ using UnityEngine.UI;
 /// </summary>
 public static class Scenes
 {
-	/// <summary>What the buttons and pointer would call: "press NAME", "over NAME", "out NAME".</summary>
+	/// <summary>What the buttons and pointer would call: "press NAME", "over NAME", "out NAME", while
+	/// NAME shows.</summary>
 	public static Dictionary<string, Action> events = new Dictionary<string, Action>();
 	static Dictionary<string, string> options = new Dictionary<string, string>();
 	static Dictionary<string, string> aliases = new Dictionary<string, string> {
@@ -70,6 +71,7 @@ public static class Scenes
 		Make("BGM", 0, 0).AddComponent<AudioSource>();
 		GameObject.Find("BGM").AddComponent<BGMplayer>();
 		if (name.StartsWith("Level")) Level(int.Parse(name.Substring(5)));
+		if (name == "Endless") Endless();
 	}
 
 	static GameObject Make(string name, float x, float y, GameObject parent = null)
@@ -101,6 +103,20 @@ public static class Scenes
 		EnemyWavesSystem system = Make("EnemyWavesSystem", 0, 0).AddComponent<EnemyWavesSystem>();
 		system.enemies = Monsters();
 		for (int i = 0; i < 20; i++) typeof(EnemyWavesSystem).GetField("monstersIds" + i).SetValue(system, i < waves.Length ? waves[i] : "");
+	}
+
+	/// <summary>Endless mode: the battlefield, the budget waves and the background they change.</summary>
+	static void Endless()
+	{
+		TowerScript tower = Battlefield(1);
+		Make("BackGround", 300, 0).AddComponent<Renderer>().material = (Material)Resources.Load("EndlessBkg/Bkg0", typeof(Material));
+		EndlessMode mode = Make("EndlessMode", 700, 0).AddComponent<EndlessMode>();
+		mode.enemies = Monsters();
+		mode.menuAfterEnd = tower.menuAfterEnd;
+		Make("Continue", 0, 0, tower.menuAfterEnd).AddComponent<Button>();
+		Make("Next30", 0, 0, tower.menuAfterEnd).AddComponent<Button>();
+		events["press Continue"] = mode.ContinueWaves;
+		events["press Next30"] = mode.Nex30Waves;
 	}
 
 	/// <summary>What campaign and endless levels share: the level is some hundreds of units wide,

@@ -354,9 +354,7 @@ public class EndlessMode : MonoBehaviour {
         createSpawnMonsterList = true;
         StartCoroutine(SetNewWaveMonstersAfterTime());
 
-        // actualWave never gets above 30, so this check and the one in CheckTierChange are only
-        // reached if that reset changes.
-        if (actualWave == 51)
+        if (waveNumber == 51)
         {
             Achievements.SetAchievementByName(AchievementName.Endless);
             Social.ReportProgress("ENDLESS_ACHIEVEMENT_ID", 100, (bool success) =>
@@ -450,7 +448,7 @@ public class EndlessMode : MonoBehaviour {
            
         }
 
-        if (actualWave == 51)
+        if (waveNumber == 51)
         {
             Achievements.SetAchievementByName(AchievementName.Endless);
             Social.ReportProgress("ENDLESS_ACHIEVEMENT_ID", 100, (bool success) =>
