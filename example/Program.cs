@@ -57,8 +57,12 @@ public static class Program
 			Renderer renderer = o.GetComponent<Renderer>();
 			if (renderer != null && renderer.material != null) Console.WriteLine(o.name + ": material " + renderer.material.name);
 			if (sprite != null && sprite.sprite != null) Console.WriteLine(o.name + ": sprite " + sprite.sprite.name);
-			if (o.tag == "Monster" && o.GetComponent<HealthScript>() != null) Console.WriteLine("monster " + o.name + where + ", HP " + o.GetComponent<HealthScript>().HP);
-			if (o.GetComponent<SmallBugScript>() != null) Console.WriteLine("small bug " + o.name + where + ", HP " + o.GetComponent<SmallBugScript>().HP);
+			string flags = "";
+			foreach (string flag in new string[] { "isNearTower", "isGoingBack", "isSmashing", "isShooting", "isBlocking", "isTaunting", "isDead" })
+				if (o.GetComponent<Animator>() != null && o.GetComponent<Animator>().GetBool(flag)) flags += " " + flag;
+			if (o.tag == "Monster" && o.GetComponent<HealthScript>() != null) Console.WriteLine("monster " + o.name + where + ", HP " + o.GetComponent<HealthScript>().HP + flags);
+			if (o.GetComponent<SmallBugScript>() != null) Console.WriteLine("small bug " + o.name + where + ", HP " + o.GetComponent<SmallBugScript>().HP + flags);
+			if (o.name == "Beam" && o.GetComponent<Renderer>().enabled) Console.WriteLine("freeze beam shown" + where + ", angle " + (2 * Math.Atan2(o.transform.parent.rotation.z, o.transform.parent.rotation.w) * 180 / Math.PI).ToString("F0"));
 			if (o.GetComponent<ArrowRotator>() != null) Console.WriteLine("arrow" + where + ", angle " + (2 * Math.Atan2(o.transform.rotation.z, o.transform.rotation.w) * 180 / Math.PI).ToString("F0"));
 		}
 		foreach (string text in GUI.texts) Console.WriteLine("GUI: " + text);

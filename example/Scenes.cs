@@ -98,7 +98,7 @@ public static class Scenes
 	static void Level(int n)
 	{
 		PlayerData.ActualSelectedLevel = Int("level", n);
-		string[] waves = Str("waves", "0,1/2,3").Split('/');
+		string[] waves = Str("waves", n == 22 || n == 24 ? "0,1/2,14" : n == 25 ? "0,2/15" : "0,1/2,3").Split('/');
 		TowerScript tower = Battlefield(waves.Length - 1);
 		EnemyWavesSystem system = Make("EnemyWavesSystem", 0, 0).AddComponent<EnemyWavesSystem>();
 		system.enemies = Monsters();
@@ -212,6 +212,7 @@ public static class Scenes
 
 	static void Boss(GameObject boss)
 	{
+		boss.GetComponent<HealthScript>().imBoss = true;
 		BossScript script = boss.AddComponent<BossScript>();
 		script.shakeAmt = 5;
 		script.enemies = new GameObject[] { SmallBug(0), SmallBug(1) };

@@ -37,6 +37,10 @@ public class HealthScript : MonoBehaviour {
 		animator = GetComponent<Animator>();
 		startSpeed = speed;
 		animator.SetBool("isMoving", true);
+		// A boss coming in starts its level's fight afresh.
+		if (imBoss) {
+			bossIsDead = false;
+		}
 	}
 
 	void Update () {

@@ -19,9 +19,8 @@ public class SmallBugScript : MonoBehaviour {
 	}
 	
 	void Update () {
-		// Checks HP == 0 exactly; when two contacts land in one frame, HP drops below zero and the
-		// kill is never counted.
-		if (HP == 0 && alive) {
+		// HP <= 0, since two contacts in one frame take it below zero.
+		if (HP <= 0 && alive) {
 			PlayerData.EnemysKilled++;
 			PlayerData.EnemysNumber--;
 			animator.SetBool("isDead", true);
