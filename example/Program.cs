@@ -62,8 +62,11 @@ public static class Program
 				if (o.GetComponent<Animator>() != null && o.GetComponent<Animator>().GetBool(flag)) flags += " " + flag;
 			if (o.tag == "Monster" && o.GetComponent<HealthScript>() != null) Console.WriteLine("monster " + o.name + where + ", HP " + o.GetComponent<HealthScript>().HP + flags);
 			if (o.GetComponent<SmallBugScript>() != null) Console.WriteLine("small bug " + o.name + where + ", HP " + o.GetComponent<SmallBugScript>().HP + flags);
+			if (o.name.EndsWith("Effect")) Console.WriteLine("effect " + o.name + " shown");
+			if (o.GetComponent<SpikesSkill>() != null) Console.WriteLine("spikes" + where + ", damage " + SpikesSkill.spikesDMG + ", HP " + SpikesSkill.SpikesHP);
+			if (o.GetComponent<ParticleSystem>() != null && o.GetComponent<ParticleSystem>().IsAlive()) Console.WriteLine("particle " + o.name + where + " playing");
 			if (o.name == "Beam" && o.GetComponent<Renderer>().enabled) Console.WriteLine("freeze beam shown" + where + ", angle " + (2 * Math.Atan2(o.transform.parent.rotation.z, o.transform.parent.rotation.w) * 180 / Math.PI).ToString("F0"));
-			if (o.GetComponent<ArrowRotator>() != null) Console.WriteLine("arrow" + where + ", angle " + (2 * Math.Atan2(o.transform.rotation.z, o.transform.rotation.w) * 180 / Math.PI).ToString("F0"));
+			if (o.GetComponent<ArrowRotator>() != null) Console.WriteLine("arrow" + where + ", angle " + (2 * Math.Atan2(o.transform.rotation.z, o.transform.rotation.w) * 180 / Math.PI).ToString("F0") + (sprite.enabled ? "" : ", hidden"));
 		}
 		foreach (string text in GUI.texts) Console.WriteLine("GUI: " + text);
 	}

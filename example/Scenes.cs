@@ -183,7 +183,7 @@ public static class Scenes
 		arrow.AddComponent<ShotScript>().damage = 1;
 		arrow.AddComponent<MovementScript>();
 		arrow.AddComponent<ArrowRotator>().arrowRottationTime = 0.1f;
-		Make("Explosion", 0, 0, arrow).AddComponent<ParticleSystem>();
+		Make("Explosion", 0, 0, arrow).AddComponent<ParticleSystem>().playOnAwake = false;
 		return Engine.Prefab(arrow);
 	}
 

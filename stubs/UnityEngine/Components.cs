@@ -28,13 +28,15 @@ namespace UnityEngine
 		public bool GetBool(string name) { return bools.ContainsKey(name) && bools[name]; }
 	}
 
-	/// <summary>Plays for duration seconds of game time, from its creation and from each Play.</summary>
+	/// <summary>Plays for duration seconds of game time, from each Play, and from its creation when
+	/// it plays on awake.</summary>
 	public class ParticleSystem : Component
 	{
 		public float duration = 1;
-		[NonSerialized] float playedAt = Engine.clock;
+		public bool playOnAwake = true;
+		[NonSerialized] float created = Engine.clock, playedAt = float.MinValue;
 		public void Play() { playedAt = Engine.clock; }
-		public bool IsAlive() { return Engine.clock < playedAt + duration; }
+		public bool IsAlive() { return Engine.clock < Math.Max(playedAt, playOnAwake ? created : float.MinValue) + duration; }
 	}
 
 	public class AudioSource : Behaviour
