@@ -69,5 +69,7 @@ public static class Program
 			if (o.GetComponent<ArrowRotator>() != null) Console.WriteLine("arrow" + where + ", angle " + (2 * Math.Atan2(o.transform.rotation.z, o.transform.rotation.w) * 180 / Math.PI).ToString("F0") + (sprite.enabled ? "" : ", hidden"));
 		}
 		foreach (string text in GUI.texts) Console.WriteLine("GUI: " + text);
+		foreach (string report in Social.reported) Console.WriteLine("reported (answered false): " + report);
+		if (PlayerActions.showAchievementUnlock) Console.WriteLine("achievement unlocked: " + PlayerActions.achievementName);
 	}
 }

@@ -72,6 +72,7 @@ public static class Scenes
 		GameObject.Find("BGM").AddComponent<BGMplayer>();
 		if (name.StartsWith("Level")) Level(int.Parse(name.Substring(5)));
 		if (name == "Endless") Endless();
+		if (name == "Achievements") AchievementsScreen();
 	}
 
 	static GameObject Make(string name, float x, float y, GameObject parent = null)
@@ -103,6 +104,16 @@ public static class Scenes
 		EnemyWavesSystem system = Make("EnemyWavesSystem", 0, 0).AddComponent<EnemyWavesSystem>();
 		system.enemies = Monsters();
 		for (int i = 0; i < 20; i++) typeof(EnemyWavesSystem).GetField("monstersIds" + i).SetValue(system, i < waves.Length ? waves[i] : "");
+	}
+
+	/// <summary>The twelve icons, red until shown as owned.</summary>
+	static void AchievementsScreen()
+	{
+		for (int i = 1; i <= 12; i++) Make("Achievement" + i, 0, 0).AddComponent<Image>().sprite = (Sprite)Resources.Load("Achievements/redMark", typeof(Sprite));
+		Make("Show", 0, 0).AddComponent<Button>();
+		Make("Reset", 0, 0).AddComponent<Button>();
+		events["press Show"] = Achievements.SetAchievements;
+		events["press Reset"] = Achievements.ResetAchievementsIcons;
 	}
 
 	/// <summary>Endless mode: the battlefield, the budget waves and the background they change.</summary>
