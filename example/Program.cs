@@ -62,6 +62,9 @@ public static class Program
 				if (o.GetComponent<Animator>() != null && o.GetComponent<Animator>().GetBool(flag)) flags += " " + flag;
 			if (o.tag == "Monster" && o.GetComponent<HealthScript>() != null) Console.WriteLine("monster " + o.name + where + ", HP " + o.GetComponent<HealthScript>().HP + flags);
 			if (o.GetComponent<SmallBugScript>() != null) Console.WriteLine("small bug " + o.name + where + ", HP " + o.GetComponent<SmallBugScript>().HP + flags);
+			if (o.GetComponent<Button>() != null) Console.WriteLine(o.name + ": button" + (o.GetComponent<Button>().interactable ? "" : ", off"));
+			if (o.tag == "RaananCollider") Console.WriteLine("Raanan" + where);
+			if (o.GetComponent<ConradScript>() != null) Console.WriteLine("Conrad" + where + ", HP " + ConradScript.staticHP + (ConradScript.conradCanFight ? ", can fight" : "") + (EndFightSystem.movementStop ? ", movement stopped" : "") + (EndFightSystem.conradIsDeath ? ", dead" : ""));
 			if (o.name.EndsWith("Effect")) Console.WriteLine("effect " + o.name + " shown");
 			if (o.GetComponent<SpikesSkill>() != null) Console.WriteLine("spikes" + where + ", damage " + SpikesSkill.spikesDMG + ", HP " + SpikesSkill.SpikesHP);
 			if (o.GetComponent<ParticleSystem>() != null && o.GetComponent<ParticleSystem>().IsAlive()) Console.WriteLine("particle " + o.name + where + " playing");

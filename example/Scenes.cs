@@ -10,8 +10,9 @@ using UnityEngine.UI;
 /// Builds each scene in code, as the editor's scenes would hold it: the objects named as the
 /// scripts look them up, the scripts wired as the inspector would. name=value options set what the
 /// missing menus would have set in PlayerData (a field's name, or tower, unit, difficulty, muted,
-/// gold, skillN, active, spearN; a list's entry as nameN), and the scene's inspector data (waves,
-/// maxNewWaves, level, range, delay, seed).
+/// gold, skillN, active, spearN; a list's entry as nameN), what the missing end fight would have
+/// set in EndFightSystem and ConradScript's statics, and the scene's inspector data (waves,
+/// maxNewWaves, level, range, delay, seed, conradHP).
 /// </summary>
 public static class Scenes
 {
@@ -45,7 +46,7 @@ public static class Scenes
 		string index = name.TrimStart("abcdefghijklmnopqrstuvwxyzABCDEFGHIJKLMNOPQRSTUVWXYZ".ToCharArray());
 		string field = name.Substring(0, name.Length - index.Length);
 		if (aliases.ContainsKey(field)) field = aliases[field];
-		FieldInfo f = typeof(PlayerData).GetField(field) ?? typeof(PlayerActiveSkills).GetField(field);
+		FieldInfo f = typeof(PlayerData).GetField(field) ?? typeof(PlayerActiveSkills).GetField(field) ?? typeof(EndFightSystem).GetField(field) ?? typeof(ConradScript).GetField(field, BindingFlags.Static | BindingFlags.Public);
 		if (f == null) return false;
 		if (index == "") f.SetValue(null, Parse(value, f.FieldType));
 		else
@@ -73,6 +74,11 @@ public static class Scenes
 		if (name.StartsWith("Level")) Level(int.Parse(name.Substring(5)));
 		if (name == "Endless") Endless();
 		if (name == "Achievements") AchievementsScreen();
+		if (name == "ConceptArts") Gallery();
+		if (name == "Tutorial") Tutorial();
+		if (name == "Intro") Make("Intro", 0, 0).AddComponent<StartCampaign>();
+		if (name == "Test") TestScene();
+		if (name == "EndFight") EndFight();
 	}
 
 	static GameObject Make(string name, float x, float y, GameObject parent = null)
@@ -104,6 +110,56 @@ public static class Scenes
 		EnemyWavesSystem system = Make("EnemyWavesSystem", 0, 0).AddComponent<EnemyWavesSystem>();
 		system.enemies = Monsters();
 		for (int i = 0; i < 20; i++) typeof(EnemyWavesSystem).GetField("monstersIds" + i).SetValue(system, i < waves.Length ? waves[i] : "");
+	}
+
+	static void Gallery()
+	{
+		Make("Concept1", 0, 0).AddComponent<Image>();
+		ConceptArtSystem gallery = Make("ConceptArtSystem", 0, 0).AddComponent<ConceptArtSystem>();
+		Make("NextConceptArt", 0, 0).AddComponent<Button>();
+		Make("PrevConceptArt", 0, 0).AddComponent<Button>();
+		events["press NextConceptArt"] = gallery.NextConceptArt;
+		events["press PrevConceptArt"] = gallery.PrevConceptArt;
+	}
+
+	static void Tutorial()
+	{
+		Make("ConceptTutorial1", 0, 0).AddComponent<Image>();
+		TutorialSystem tutorial = Make("TutorialSystem", 0, 0).AddComponent<TutorialSystem>();
+		tutorial.NextButton = Make("Next", 0, 0);
+		tutorial.PrevButton = Make("Prev", 0, 0);
+		tutorial.NextButton.AddComponent<Button>();
+		tutorial.PrevButton.AddComponent<Button>();
+		events["press Next"] = tutorial.NextConceptArt;
+		events["press Prev"] = tutorial.PrevConceptArt;
+	}
+
+	/// <summary>A clickable TestScene box at (0, 0), the timer's GUI text and a particle that
+	/// destroys itself once played.</summary>
+	static void TestScene()
+	{
+		GameObject test = Make("TestScene", 0, 0);
+		Box(test, 100, 100, false);
+		test.AddComponent<TestScene>();
+		Make("Timer", 0, 0).AddComponent<TimerScript>();
+		GameObject particle = Make("Particle", 300, 0);
+		particle.AddComponent<ParticleSystem>();
+		particle.AddComponent<AutoDestroy>();
+	}
+
+	/// <summary>Conrad at x 0 with his HP slider; Raanan's collider walks in from the left and on
+	/// through him (the rest of the end fight is not in these files).</summary>
+	static void EndFight()
+	{
+		GameObject conrad = Make("Conrad", 0, 0);
+		Box(conrad, 40, 100, false);
+		ConradScript script = conrad.AddComponent<ConradScript>();
+		script.HP = Float("conradHP", 100);
+		script.conradHpBar = Make("ConradHP", 0, 0).AddComponent<Slider>();
+		GameObject raanan = Make("Raanan", -150, 0);
+		raanan.tag = "RaananCollider";
+		Box(raanan, 40, 100, true);
+		raanan.AddComponent<MovementScript>().speed = new Vector2(50, 0);
 	}
 
 	/// <summary>The twelve icons, red until shown as owned.</summary>

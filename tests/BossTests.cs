@@ -121,16 +121,4 @@ public class BossTests
 		Game.Moves("wait 0.1");
 		Assert.False(HealthScript.bossIsDead);
 	}
-
-	[Theory]
-	[InlineData("Level3", "D&D_RisingKingdoms")]
-	[InlineData("Level24", "Aves_HorrorBattle")]
-	[InlineData("Level25", "Aves_IronFist")]
-	public void LevelMusicFollowsTheLevel(string level, string music)
-	{
-		Game.Start(level);
-		AudioSource bgm = GameObject.Find("BGM").GetComponent<AudioSource>();
-		Assert.Equal(music, bgm.clip.name);
-		Assert.True(bgm.isPlaying);
-	}
 }

@@ -29,6 +29,7 @@ namespace UnityEngine
 			roots.Clear();
 			toDestroy.Clear();
 			contacts.Clear();
+			GUI.texts.Clear();
 			Application.loadedLevelName = name;
 			Application.loadedLevel = scenes.IndexOf(name);
 			Time.timeSinceLevelLoad = 0;
