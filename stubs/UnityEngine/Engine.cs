@@ -71,9 +71,9 @@ namespace UnityEngine
 			Time.deltaTime = frameTime * Time.timeScale;
 			clock += Time.deltaTime;
 			Time.timeSinceLevelLoad += Time.deltaTime;
-			foreach (MonoBehaviour b in Behaviours()) if (!b.started && b.gameObject.activeInHierarchy) { b.started = true; Call(b, "Start", null); }
+			foreach (MonoBehaviour b in Behaviours()) if (!b.started) { b.started = true; Call(b, "Start", null); }
 			Contacts();
-			foreach (MonoBehaviour b in Behaviours()) if (b.started && b.enabled && b.gameObject.activeInHierarchy) Call(b, "Update", null);
+			foreach (MonoBehaviour b in Behaviours()) if (b.started) Call(b, "Update", null);
 			foreach (MonoBehaviour b in Behaviours()) b.RunRoutines();
 			GUI.texts.Clear();
 			foreach (MonoBehaviour b in Behaviours()) Call(b, "OnGUI", null);

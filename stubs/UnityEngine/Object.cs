@@ -107,11 +107,6 @@ namespace UnityEngine
 
 		public void SetActive(bool value) { activeSelf = value; }
 
-		public bool activeInHierarchy
-		{
-			get { return activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); }
-		}
-
 		/// <summary>Active objects only, as in Unity.</summary>
 		public static GameObject Find(string name)
 		{

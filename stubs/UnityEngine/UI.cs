@@ -30,9 +30,7 @@ namespace UnityEngine.UI
 
 namespace UnityEngine.SocialPlatforms
 {
-	/// <summary>What a report to the sign-in stand-in answers: nothing, since no one is signed in.</summary>
-	static class Signed
-	{
-		internal const bool In = false;
-	}
+	/// <summary>Holds the namespace that Achievements and EndlessMode name in a using directive;
+	/// they call nothing in it.</summary>
+	static class Namespace { }
 }
