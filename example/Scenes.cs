@@ -69,8 +69,9 @@ public static class Scenes
 	static void Build(string name)
 	{
 		events.Clear();
-		Make("BGM", 0, 0).AddComponent<AudioSource>();
-		GameObject.Find("BGM").AddComponent<BGMplayer>();
+		GameObject bgm = Make("BGM", 0, 0);
+		bgm.AddComponent<AudioSource>();
+		bgm.AddComponent<BGMplayer>();
 		if (name.StartsWith("Level")) Level(int.Parse(name.Substring(5)));
 		if (name == "Endless") Endless();
 		if (name == "Achievements") AchievementsScreen();
@@ -106,7 +107,7 @@ public static class Scenes
 	{
 		PlayerData.ActualSelectedLevel = Int("level", n);
 		string[] waves = Str("waves", n == 22 || n == 24 ? "0,1/2,14" : n == 25 ? "0,2/15" : "0,1/2,3").Split('/');
-		TowerScript tower = Battlefield(waves.Length - 1);
+		Battlefield(waves.Length - 1);
 		EnemyWavesSystem system = Make("EnemyWavesSystem", 0, 0).AddComponent<EnemyWavesSystem>();
 		system.enemies = Monsters();
 		for (int i = 0; i < 20; i++) typeof(EnemyWavesSystem).GetField("monstersIds" + i).SetValue(system, i < waves.Length ? waves[i] : "");

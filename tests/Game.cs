@@ -51,7 +51,7 @@ static class Game
 	public static List<T> All<T>() where T : Component
 	{
 		List<T> found = new List<T>();
-		foreach (GameObject o in Engine.Objects()) if (o.GetComponent<T>() != null && (o.tag == "Monster" || typeof(T) != typeof(HealthScript))) found.Add(o.GetComponent<T>());
+		foreach (GameObject o in Engine.Objects()) if (o.GetComponent<T>() != null) found.Add(o.GetComponent<T>());
 		return found;
 	}
 

@@ -92,7 +92,7 @@ public class SkillTests
 		ArrowRotator spear = Assert.Single(Game.All<ArrowRotator>());
 		Assert.False(spear.GetComponent<SpriteRenderer>().enabled);
 		Assert.False(spear.GetComponent<Collider2D>().enabled);
-		Assert.True(spear.GetComponentsInChildren<ParticleSystem>()[0].IsAlive());
+		Assert.True(spear.gameObject.GetComponentsInChildren<ParticleSystem>()[0].IsAlive());
 		Assert.Equal(new float[] { 10, 11, 14 }, new float[] { hit.HP, near.HP, far.HP });
 		Game.Moves("wait 1.2");
 		Assert.Empty(Game.All<ArrowRotator>());

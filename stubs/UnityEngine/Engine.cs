@@ -77,7 +77,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour b in Behaviours()) b.RunRoutines();
 			GUI.texts.Clear();
 			foreach (MonoBehaviour b in Behaviours()) Call(b, "OnGUI", null);
-			foreach (Object o in toDestroy.ToArray()) Remove(o);
+			foreach (Object o in toDestroy.ToArray()) Remove((GameObject)o);
 			toDestroy.Clear();
 			Input.fire1 = false;
 			if (levelToLoad != null)
@@ -101,15 +101,9 @@ namespace UnityEngine
 			Step();
 		}
 
-		static void Remove(Object o)
+		/// <summary>The scripts destroy whole objects only.</summary>
+		static void Remove(GameObject go)
 		{
-			GameObject go = o as GameObject;
-			if (go == null)
-			{
-				((Component)o).gameObject.components.Remove((Component)o);
-				o.destroyed = true;
-				return;
-			}
 			if (go.transform.parent != null) go.transform.parent.children.Remove(go.transform);
 			roots.Remove(go);
 			go.destroyed = true;

@@ -124,7 +124,6 @@ namespace UnityEngine
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public T GetComponent<T>() where T : class { return gameObject.GetComponent<T>(); }
-		public T[] GetComponentsInChildren<T>() where T : class { return gameObject.GetComponentsInChildren<T>(); }
 	}
 
 	public class Behaviour : Component
