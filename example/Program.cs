@@ -32,7 +32,7 @@ public static class Program
 		else if (w[0] == "aim") Input.mousePosition = new Vector3(float.Parse(w[1]), float.Parse(w[2]), 0);
 		else if (w[0] == "click") Engine.Click();
 		else if (w[0] == "show") Show();
-		else if (Scenes.events.ContainsKey(line.Trim()) && GameObject.Find(w[1]) != null)
+		else if (Scenes.events.ContainsKey(line.Trim()) && GameObject.Find(w[1]) != null && (w[0] != "press" || GameObject.Find(w[1]).GetComponent<Button>().interactable))
 		{
 			Scenes.events[line.Trim()]();
 			Engine.Step();

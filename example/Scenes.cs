@@ -217,7 +217,11 @@ public static class Scenes
 		script.towerFireEffect = Make("FireEffect", 0, 0, tower);
 		script.towerIceEffect = Make("IceEffect", 0, 0, tower);
 		foreach (GameObject effect in new GameObject[] { script.towerPoisonEffect, script.towerFireEffect, script.towerIceEffect }) effect.SetActive(false);
-		events["press Button"] = script.PauseGame;
+		GameObject pauseMenu = Make("PauseMenu", 0, 0);
+		Make("Resume", 0, 0, pauseMenu).AddComponent<Button>();
+		pauseMenu.SetActive(false);
+		events["press Button"] = () => { script.PauseGame(); pauseMenu.SetActive(true); };
+		events["press Resume"] = () => { script.PauseGame(); pauseMenu.SetActive(false); };
 
 		GameObject spikes = Make("Spikes", 60, 0);
 		Box(spikes, 20, 200, true);

@@ -133,6 +133,7 @@ public class LevelTests
 		Assert.Equal("Killed: 0", Game.Text("Killed"));
 		Assert.Equal("0 coins gained", Game.Text("Coins"));
 		Assert.Equal("Accuracy: 0.0%", Game.Text("Accuracy"));
+		Game.Moves("press Button", "press Button");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(new List<int> { 5, 3, 1 }, PlayerData.endlessPoints);
 		Assert.Contains("endlessPoints\t5,3,1", System.IO.File.ReadAllText(System.AppContext.BaseDirectory + "PlayerPrefs.txt"));
@@ -168,7 +169,7 @@ public class LevelTests
 	}
 
 	[Fact]
-	public void PauseStopsTimeAndTheMonstersAndPressingAgainResumes()
+	public void PauseStopsTimeAndTheMonstersAndResumeRestartsThem()
 	{
 		Game.Start("Level1", "waves=0", "muted=true");
 		Game.RunUntil(() => Game.Monsters().Count == 1, 5);
@@ -179,8 +180,10 @@ public class LevelTests
 		float x = monster.position.x;
 		Game.Moves("wait 2");
 		Assert.Equal(x, monster.position.x);
-		Assert.False(GameObject.Find("Button").GetComponent<Button>().interactable);
 		Game.Moves("press Button", "wait 1");
+		Assert.Equal(x, monster.position.x);
+		Game.Moves("press Resume", "wait 1");
 		Assert.True(monster.position.x < x - 30);
+		Assert.Null(GameObject.Find("PauseMenu"));
 	}
 }

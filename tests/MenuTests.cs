@@ -12,7 +12,7 @@ public class MenuTests
 	{
 		Game.Start("ConceptArts", "playerGameLevel=9");
 		Assert.Equal("ConceptArt1", Picture("Concept1").sprite.name);
-		Game.Moves("press NextConceptArt", "wait 0.5");
+		Game.Moves("press NextConceptArt", "wait 0.5", "press NextConceptArt");
 		Assert.False(On("NextConceptArt") || On("PrevConceptArt"));
 		Assert.InRange(Picture("Concept1").color.a, 0.1f, 0.9f);
 		Assert.Equal("ConceptArt1", Picture("Concept1").sprite.name);
@@ -43,7 +43,7 @@ public class MenuTests
 		Assert.Null(GameObject.Find("Prev"));
 		for (int i = 2; i <= 5; i++)
 		{
-			Game.Moves("press Next", "wait 2.1");
+			Game.Moves("press Next", "wait 0.3", "press Next", "wait 1.8");
 			Assert.Equal("ConceptTutorial" + i, Picture("ConceptTutorial1").sprite.name);
 		}
 		Assert.Null(GameObject.Find("Next"));
