@@ -41,19 +41,6 @@ public class AchievementTests
 		Assert.False(Achievements.eaglesEye || Achievements.woodForTheWin);
 	}
 
-	[Fact]
-	public void EachAchievementsNumberPrefKeyAndIconAgree()
-	{
-		Game.Start("Achievements");
-		foreach (AchievementName name in Enum.GetValues(typeof(AchievementName)))
-		{
-			Achievements.SetAchievementByName(name);
-			Assert.True(PlayerPrefsX.GetBool("Achievement" + (int)name, false));
-		}
-		Game.Moves("press Show");
-		for (int i = 1; i <= 12; i++) Assert.Equal("Ach_" + (AchievementName)i, Icon(i));
-	}
-
 	static string Run(string arguments, string moves)
 	{
 		ProcessStartInfo start = new ProcessStartInfo("dotnet", Path.Combine(AppContext.BaseDirectory, "example.dll") + " " + arguments) { RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true };

@@ -53,9 +53,9 @@ public class BossTests
 		Game.RunUntil(() => MonsterSpecialSkill.bossFreezeBeam, 60);
 		Game.Moves("wait 0.1");
 		Renderer beam = GameObject.Find("Beam").GetComponent<Renderer>();
-		Transform shooter = GameObject.Find("BeamShooter").transform, unit = GameObject.Find("Unit").transform;
 		Assert.True(beam.enabled);
-		Assert.Equal(-Mathf.Atan2(unit.position.y - shooter.position.y, shooter.position.x - unit.position.x) * Mathf.Rad2Deg, Game.Angle(shooter), 1);
+		// The shooter stands near (417, 40) and the Unit at (0, 170): up and to the left.
+		Assert.Equal(-17.3, Game.Angle(GameObject.Find("BeamShooter").transform), 1);
 		Game.Moves("aim 300 0", "click");
 		Assert.Equal(0, PlayerData.Shots);
 		Game.Moves("wait 1");

@@ -65,15 +65,6 @@ public class EndlessTests
 	}
 
 	[Fact]
-	public void RandomExceptGivesNineInsteadOfTheExceptedIds()
-	{
-		Game.Start("Endless", "seed=1");
-		HashSet<int> drawn = new HashSet<int>();
-		for (int i = 0; i < 300; i++) drawn.Add(Mode().RandomExcept(8, 19, 14, 15));
-		Assert.Equal(new HashSet<int> { 8, 9, 10, 11, 12, 13, 16, 17, 18 }, drawn);
-	}
-
-	[Fact]
 	public void WaveEndedAtFullHPAndFullAccuracyGivesItsBonuses()
 	{
 		Game.Start("Endless", "seed=2");

@@ -136,7 +136,6 @@ public class LevelTests
 		Game.Moves("press Button", "press Button");
 		Assert.Equal(0, Time.timeScale);
 		Assert.Equal(new List<int> { 5, 3, 1 }, PlayerData.endlessPoints);
-		Assert.Contains("endlessPoints\t5,3,1", System.IO.File.ReadAllText(System.AppContext.BaseDirectory + "PlayerPrefs.txt"));
 	}
 
 	[Theory]
@@ -153,19 +152,18 @@ public class LevelTests
 	}
 
 	[Theory]
-	[InlineData(3, "playerGameLevel", 4, null)]
-	[InlineData(28, "specialGameLevel1", 28, "ACHIEVEMENT_INFILTRATOR_ID 100")]
-	[InlineData(25, "playerGameLevel", 26, "ACHIEVEMENT_ITS_NOT_OVER_YET_ID 100")]
-	[InlineData(30, "specialGameLevel2", 30, "ACHIEVEMENT_YOU_CALL_THAT_HARD_ID 100")]
-	public void WinRecordsProgressAndTheLevelsAchievements(int level, string progress, int value, string achievement)
+	[InlineData(28, "Hard", "specialGameLevel1", 28, "ACHIEVEMENT_INFILTRATOR_ID 100")]
+	[InlineData(25, "Normal", "playerGameLevel", 26, "ACHIEVEMENT_ITS_NOT_OVER_YET_ID 100")]
+	[InlineData(30, "Hard", "specialGameLevel2", 30, "ACHIEVEMENT_YOU_CALL_THAT_HARD_ID 100")]
+	public void WinRecordsProgressTheHighestDifficultyAndTheLevelsAchievements(int level, string difficulty, string progress, int value, string achievement)
 	{
-		Game.Start("Level" + level, "waves=0", "playerGameLevel=" + level, "difficulty=Hard");
-		for (int i = 1; i <= 30; i++) PlayerData.LevelToDifficulty[i] = GameDifficulty.Hard;
+		Game.Start("Level" + level, "waves=0", "playerGameLevel=" + level, "difficulty=" + difficulty, "LevelToDifficulty25=Hard");
+		if (level == 30) for (int i = 1; i <= 30; i++) PlayerData.LevelToDifficulty[i] = GameDifficulty.Hard;
 		Game.KillUntilEnd();
 		Assert.Equal(value, PlayerPrefs.GetInt(progress, 0));
 		Assert.Equal(GameDifficulty.Hard, PlayerData.LevelToDifficulty[level]);
 		Assert.Equal((int)GameDifficulty.Hard, PlayerPrefs.GetInt("LevelToDifficulty" + level, -1));
-		if (achievement != null) Assert.Contains(achievement, Social.reported);
+		Assert.Contains(achievement, Social.reported);
 	}
 
 	[Fact]

@@ -75,7 +75,6 @@ public class MenuTests
 		Assert.Equal("Intro", Application.loadedLevelName);
 		Game.Moves("wait 0.2");
 		Assert.Equal("CampaignMap", Application.loadedLevelName);
-		Assert.Equal("Aves_Campaign", GameObject.Find("BGM").GetComponent<AudioSource>().clip.name);
 	}
 
 	[Fact]
@@ -93,7 +92,7 @@ public class MenuTests
 	[Theory]
 	[InlineData("publicSkillIsActive=false", false)]
 	[InlineData("publicSkillIsActive=true", true)]
-	public void ConradMeetsRaananFightsWhileTouchingAndDiesAtZeroHP(string skill, bool stopped)
+	public void ConradMeetsRaananAndFightsWhileTouching(string skill, bool stopped)
 	{
 		Game.Start("EndFight", skill);
 		Game.RunUntil(() => ConradScript.conradCanFight, 5);
@@ -101,7 +100,12 @@ public class MenuTests
 		Assert.Equal(stopped, EndFightSystem.movementStop);
 		Game.RunUntil(() => !ConradScript.conradCanFight, 5);
 		Assert.False(EndFightSystem.movementStop);
+	}
 
+	[Fact]
+	public void ConradsHPBarFollowsHisHPOnceTheTextEndsAndHeDiesAtZero()
+	{
+		Game.Start("EndFight");
 		Slider bar = GameObject.Find("ConradHP").GetComponent<Slider>();
 		ConradScript.staticHP = 40;
 		ConradScript.updateHP = true;

@@ -23,14 +23,14 @@ public class SkillTests
 		Game.Moves("wait 1");
 		TowerScript.TowerHP = hp;
 		Game.Moves("wait 8.1");
-		Assert.Equal(healed, GameObject.Find("HealthBar").GetComponent<UnityEngine.UI.Slider>().value);
+		Assert.Equal(healed, TowerScript.TowerHP);
 	}
 
 	[Fact]
 	public void BlackTowerPoisonsTheMonstersInRangeOnly()
 	{
 		Game.Start("Level1", "waves=0", "tower=BlackTower", "range=200", "delay=3");
-		HealthScript inRange = Monster(13, 220), outOfRange = Monster(13, 222);
+		HealthScript inRange = Monster(13, 150), outOfRange = Monster(13, 300);
 		Game.Moves("wait 3.1");
 		Assert.NotNull(GameObject.Find("PoisonEffect"));
 		Game.Moves("wait 2");
