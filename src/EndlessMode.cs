@@ -195,8 +195,7 @@ public class EndlessMode : MonoBehaviour {
             else if (tier4)
             {
                 randomMonsterInDifficult = RandomExcept(0,19, 14,15);
-                // In tier 4 each pick costs a flat 50 whatever the enemy is.
-                upcoming = 50;
+                upcoming = monsterSpawnCost[randomMonsterInDifficult];
             }
 
 
@@ -225,7 +224,7 @@ public class EndlessMode : MonoBehaviour {
                     {
                         actualWaveEnemysId.Add(14);
                     }
-                    else if (actualWave == 29)
+                    else if (actualWave == 29 || (waveNumber > 150 && waveNumber % 5 == 0))
                     {
                         actualWaveEnemysId.Add(15);
                     }
@@ -457,8 +456,8 @@ public class EndlessMode : MonoBehaviour {
             });
         }
 
-        // The tier flags are only ever set to true going forward, so the else-if order in
-        // SetNewWaveMonsters decides which tier applies.
+        // Each tier clears the flag of the one before it; where two are still set, the else-if
+        // order in SetNewWaveMonsters takes the lower one.
         if (waveNumber <= 150)
         {
             if (actualWave <= 9)
@@ -484,6 +483,7 @@ public class EndlessMode : MonoBehaviour {
         }
         else
         {
+            tier1 = false;
             tier3 = false;
             tier4 = true;
             tierLowestMonsterCost = 1;

@@ -65,6 +65,28 @@ public class EndlessTests
 	}
 
 	[Fact]
+	public void PastWave150EveryEnemyComesAtItsCostAndEveryFifthWaveBringsABoss()
+	{
+		Game.Start("Endless", "seed=8");
+		List<Spawn> spawned = new List<Spawn>();
+		for (int summary = 0; summary < 6 && EndlessMode.waveNumber < 170; summary++)
+		{
+			spawned.AddRange(KillUntil(() => EndlessMode.endlessSummary || EndlessMode.waveNumber == 170));
+			Game.Moves("press Continue");
+		}
+		Assert.Equal(170, EndlessMode.waveNumber);
+		EndlessMode mode = Mode();
+		for (int wave = 152; wave < 170; wave++)
+		{
+			int cost = 0;
+			foreach (Spawn s in spawned) if (s.wave == wave && s.id != 15) cost += mode.monsterSpawnCost[s.id];
+			Assert.Equal(mode.spawnsPointsInWave[(wave - 1) % 30], cost);
+			Assert.Equal(wave % 5 == 0, spawned.Exists(s => s.wave == wave && s.id == 15));
+		}
+		Assert.Contains(spawned, s => s.wave > 151 && s.id > 4 && s.id != 15);
+	}
+
+	[Fact]
 	public void WaveEndedAtFullHPAndFullAccuracyGivesItsBonuses()
 	{
 		Game.Start("Endless", "seed=2");
