@@ -377,7 +377,7 @@ public class TowerScript : MonoBehaviour {
                 SaveAndLoad.SaveSpecialGameLevel1();
 			}
 		}
-		else if(PlayerData.specialGameLevel2 < PlayerData.ActualSelectedLevel)
+		else if(PlayerData.ActualSelectedLevel >= 29 && PlayerData.specialGameLevel2 < PlayerData.ActualSelectedLevel)
 			{
                 PlayerData.specialGameLevel2 = PlayerData.ActualSelectedLevel;
                 SaveAndLoad.SaveSpecialGameLevel2();

@@ -152,12 +152,13 @@ public class LevelTests
 	}
 
 	[Theory]
-	[InlineData(28, "Hard", "specialGameLevel1", 28, "ACHIEVEMENT_INFILTRATOR_ID 100")]
-	[InlineData(25, "Normal", "playerGameLevel", 26, "ACHIEVEMENT_ITS_NOT_OVER_YET_ID 100")]
-	[InlineData(30, "Hard", "specialGameLevel2", 30, "ACHIEVEMENT_YOU_CALL_THAT_HARD_ID 100")]
-	public void WinRecordsProgressTheHighestDifficultyAndTheLevelsAchievements(int level, string difficulty, string progress, int value, string achievement)
+	[InlineData(28, 28, "Hard", "specialGameLevel1", 28, "ACHIEVEMENT_INFILTRATOR_ID 100")]
+	[InlineData(25, 25, "Normal", "playerGameLevel", 26, "ACHIEVEMENT_ITS_NOT_OVER_YET_ID 100")]
+	[InlineData(30, 30, "Hard", "specialGameLevel2", 30, "ACHIEVEMENT_YOU_CALL_THAT_HARD_ID 100")]
+	[InlineData(5, 10, "Hard", "specialGameLevel2", 0, "ACHIEVEMENT_PERFECTION_ID 100")]
+	public void WinRecordsProgressTheHighestDifficultyAndTheLevelsAchievements(int level, int reached, string difficulty, string progress, int value, string achievement)
 	{
-		Game.Start("Level" + level, "waves=0", "playerGameLevel=" + level, "difficulty=" + difficulty, "LevelToDifficulty25=Hard");
+		Game.Start("Level" + level, "waves=0", "playerGameLevel=" + reached, "difficulty=" + difficulty, "LevelToDifficulty25=Hard");
 		if (level == 30) for (int i = 1; i <= 30; i++) PlayerData.LevelToDifficulty[i] = GameDifficulty.Hard;
 		Game.KillUntilEnd();
 		Assert.Equal(value, PlayerPrefs.GetInt(progress, 0));
