@@ -99,7 +99,7 @@ public class EnemyWavesSystem : MonoBehaviour
 
 
         // Split always returns at least one element, so an empty string gives one empty entry;
-        // Start skips it when counting, but CheckEndWave still treats it as a one-enemy wave.
+        // Start skips it when counting, and CheckEndWave counts it as a wave of none.
         monstersArrays[0] = monstersIds0.Split(splitchar);
         monstersArrays[1] = monstersIds1.Split(splitchar);
         monstersArrays[2] = monstersIds2.Split(splitchar);
@@ -174,7 +174,7 @@ public class EnemyWavesSystem : MonoBehaviour
     private void CheckEndWave()
     {
         maxNextWaves = TowerScript.publicMaxNewWaves;
-        actualWaveMonstersNumber = monstersArrays[waveNumber].Length;
+        actualWaveMonstersNumber = monstersArrays[waveNumber][0] == string.Empty ? 0 : monstersArrays[waveNumber].Length;
         // Kills are counted for each wave separately; the last wave allowed is given by
         // TowerScript.publicMaxNewWaves, and waveNumber must stay below 20.
         if (enemysKillesInThisWave == actualWaveMonstersNumber && maxNextWaves != waveNumber)
@@ -271,8 +271,7 @@ public class EnemyWavesSystem : MonoBehaviour
 
 
 
-        // Throws on an entry that is not a number, such as extra spaces or the empty entry from an
-        // empty wave string.
+        // Throws on an entry that is not a number, such as extra spaces.
         int enemyIndex = int.Parse(monstersArrays[waveNumber][actualEnemyNumber]);
 
         if (enemyIndex == 0 || enemyIndex == 1 || enemyIndex == 9 || enemyIndex == 17)

@@ -49,6 +49,15 @@ public class LevelTests
 	}
 
 	[Fact]
+	public void AnEmptyWaveBetweenTwoIsPassedOver()
+	{
+		Game.Start("Level1", "waves=0//1");
+		Game.KillUntilEnd();
+		Assert.Equal("You Won !!!", Game.Text("Koniec"));
+		Assert.Equal("Killed: 2", Game.Text("Killed"));
+	}
+
+	[Fact]
 	public void ClickFiresOneArrowTowardTheAimOnlyWhenItMay()
 	{
 		Game.Start("Level1", "waves=0");
