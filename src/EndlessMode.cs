@@ -220,6 +220,7 @@ public class EndlessMode : MonoBehaviour {
                 if (spawnPoins < tierLowestMonsterCost)
                 {
                     //specjalne waves
+                    // A boss's entry spawns nothing itself: it counts the boss that comes after the list.
                     if (actualWave == 9 || actualWave == 19)
                     {
                         actualWaveEnemysId.Add(14);
