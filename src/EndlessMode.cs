@@ -419,7 +419,7 @@ public class EndlessMode : MonoBehaviour {
     {
         // Cumulative, not per wave; with 0 shots and 0 hits this gives NaN, which fails the >= 100
         // test.
-        accuracy = (((float)PlayerData.hittedEnemys / (float)PlayerData.Shots))*100;
+        accuracy = (float)PlayerData.hittedEnemys / PlayerData.Shots * 100;
     }
 
     private IEnumerator SetPerfectWaveText()

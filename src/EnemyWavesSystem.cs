@@ -213,7 +213,7 @@ public class EnemyWavesSystem : MonoBehaviour
 
     private void CalculateAcuracy()
     {
-        accuracy = (((float)PlayerData.hittedEnemys / (float)PlayerData.Shots)) * 100;
+        accuracy = (float)PlayerData.hittedEnemys / PlayerData.Shots * 100;
     }
 
     private IEnumerator SetPerfectWaveText()

@@ -448,7 +448,7 @@ public class TowerScript : MonoBehaviour {
 	private float CalculateAccuracy ()
 	{
 		if (PlayerData.hittedEnemys != 0 && PlayerData.Shots != 0) {
-			accuracy = (float)PlayerData.hittedEnemys / (float)PlayerData.Shots * 100;
+			accuracy = (float)PlayerData.hittedEnemys / PlayerData.Shots * 100;
 			if (accuracy > 100) {
 				accuracy = 100;
 			}
