@@ -155,7 +155,7 @@ public class EndlessMode : MonoBehaviour {
         int random = UnityEngine.Random.Range(min, max);
 
 
-        if ((random) == (except) || (random == except2))
+        if (random == except || random == except2)
         {
             random = 9;
 

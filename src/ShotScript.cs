@@ -35,7 +35,7 @@ public class ShotScript : MonoBehaviour {
 
 		// Clicks are ignored outside the allowed angle range, while the endless summary is
 		// showing and while the pointer is over a menu label.
-		if (shoot && !(AimsTooLowOrTooHigh ()) && !(EndlessMode.endlessSummary) && !mouseIsOnMenuLabel && weapon != null) {		
+		if (shoot && !AimsTooLowOrTooHigh () && !EndlessMode.endlessSummary && !mouseIsOnMenuLabel && weapon != null) {		
 				weapon.Attack (false);		
 			}
 		}
