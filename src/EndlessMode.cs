@@ -71,13 +71,13 @@ public class EndlessMode : MonoBehaviour {
         actualBkgId = 0;
         TowerScript.points = 0;
         actualWave = 0;
-        execSpawner = GameObject.Find("ExecSpawner"); ;
-        antSpawner = GameObject.Find("AntSpawner"); ;
-        smallSpawner = GameObject.Find("SmallSpawner"); ;
-        tripodSpawner1 = GameObject.Find("Tripod1Spawner"); ;
-        tripodSpawner2 = GameObject.Find("Tripod2Spawner"); ;
-        flyingSpawner = GameObject.Find("FlyingMonsterSpawner"); ;
-        boss1Spawner = GameObject.Find("Boss1Spawner"); ;
+        execSpawner = GameObject.Find("ExecSpawner");
+        antSpawner = GameObject.Find("AntSpawner");
+        smallSpawner = GameObject.Find("SmallSpawner");
+        tripodSpawner1 = GameObject.Find("Tripod1Spawner");
+        tripodSpawner2 = GameObject.Find("Tripod2Spawner");
+        flyingSpawner = GameObject.Find("FlyingMonsterSpawner");
+        boss1Spawner = GameObject.Find("Boss1Spawner");
         boss2Spawner = GameObject.Find("Boss2Spawner");
 
         SetNewWaveMonsters();

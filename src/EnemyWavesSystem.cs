@@ -142,7 +142,7 @@ public class EnemyWavesSystem : MonoBehaviour
 
 
 
-        execSpawner = GameObject.Find("ExecSpawner");;
+        execSpawner = GameObject.Find("ExecSpawner");
         antSpawner = GameObject.Find("AntSpawner");
         smallSpawner = GameObject.Find("SmallSpawner");
         tripodSpawner1 = GameObject.Find("Tripod1Spawner");
