@@ -334,15 +334,15 @@ public class TowerScript : MonoBehaviour {
 		// Only awarded when every level from 1 to 30 is recorded as Hard; this needs
 		// LevelToDifficulty to have indices 1 through 30.
 		if (PlayerData.ActualSelectedLevel == 30) {
-			bool yeah = true;
+			bool allLevelsHard = true;
 			for(int i = 1; i <= 30; i++)
 			{
 				if (PlayerData.LevelToDifficulty[i] != GameDifficulty.Hard){
-					yeah = false;
+					allLevelsHard = false;
 					break;
 				}
 			}
-			if (yeah) {
+			if (allLevelsHard) {
 				Achievements.SetAchievementByName(AchievementName.YouCallThatHard);
 				Social.ReportProgress ("ACHIEVEMENT_YOU_CALL_THAT_HARD_ID", 100.0f, (bool success) => {
 				});
