@@ -170,9 +170,9 @@ public class BossScript : MonoBehaviour {
 			// Random offset within plus or minus shakeAmt, e.g. shakeAmt 0.2 gives -0.2 to 0.2 on
 			// y.
 			float quakeAmt = Random.value*shakeAmt*2 - shakeAmt;
-			Vector3 pp = objectToShaken.transform.position;
-			pp.y+= quakeAmt; // can also add to x and/or z
-			objectToShaken.transform.position = pp;
+			Vector3 shakenPosition = objectToShaken.transform.position;
+			shakenPosition.y+= quakeAmt; // can also add to x and/or z
+			objectToShaken.transform.position = shakenPosition;
 		}
 	}
 	
